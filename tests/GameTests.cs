@@ -1,0 +1,9 @@
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class GameTests
+{
+    [Fact]
+    public void Builds() { }
+}
