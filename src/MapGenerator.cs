@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -34,6 +35,17 @@ public class MapGenerator : MonoBehaviour
         {
             Spawn();
         }
+        StartCoroutine("Generator");
+    }
+
+    // Every second: lays blocks until the road reaches 600 ahead of the player, then adds traffic.
+    IEnumerator Generator()
+    {
+        yield return new WaitForSeconds(1);
+        while (spawnPoint.z < player.position.z + 600)
+            Spawn();
+        CarSpawn();
+        StartCoroutine("Generator");
     }
     public void Spawn()
     {
