@@ -54,9 +54,7 @@ public class MapGenerator : MonoBehaviour
 		// spawns nothing.
 		if(PlayerPrefs.GetInt ("currmap") == 3)
 		{
-			// Random.Range with int bounds excludes the upper bound, so the last block in the
-			// array is never picked.
-			GameObject foo = Instantiate(block_Jungle [Random.Range(0, block_Jungle.Length - 1)], new Vector3(spawnPoint.x,spawnPoint.y,spawnPoint.z+20), Quaternion.Euler(270, -90, 0)) as GameObject;
+			GameObject foo = Instantiate(block_Jungle [Random.Range(0, block_Jungle.Length)], new Vector3(spawnPoint.x,spawnPoint.y,spawnPoint.z+20), Quaternion.Euler(270, -90, 0)) as GameObject;
 
 			// The block's fourth child marks where the next block starts, so every block prefab
 			// needs at least four children.
@@ -64,18 +62,18 @@ public class MapGenerator : MonoBehaviour
 		}
 		if(PlayerPrefs.GetInt ("currmap") == 0)
 		{
-			GameObject foo = Instantiate(block_Winter [Random.Range(0, block_Winter.Length - 1)], new Vector3(spawnPoint.x,spawnPoint.y,spawnPoint.z+20), Quaternion.Euler(270, -90, 0)) as GameObject;
+			GameObject foo = Instantiate(block_Winter [Random.Range(0, block_Winter.Length)], new Vector3(spawnPoint.x,spawnPoint.y,spawnPoint.z+20), Quaternion.Euler(270, -90, 0)) as GameObject;
 
 			spawnPoint = new Vector3(foo.transform.GetChild (3).position.x, foo.transform.GetChild (3).position.y, foo.transform.GetChild (3).position.z);
 
 		}
 		if (PlayerPrefs.GetInt ("currmap") == 1) {
-			GameObject foo = Instantiate(block_Desert  [Random.Range(0, block_Desert .Length - 1)], new Vector3(spawnPoint.x,spawnPoint.y,spawnPoint.z+20), Quaternion.Euler(270, -90, 0)) as GameObject;
+			GameObject foo = Instantiate(block_Desert  [Random.Range(0, block_Desert .Length)], new Vector3(spawnPoint.x,spawnPoint.y,spawnPoint.z+20), Quaternion.Euler(270, -90, 0)) as GameObject;
 
 			spawnPoint = new Vector3(foo.transform.GetChild (3).position.x, foo.transform.GetChild (3).position.y, foo.transform.GetChild (3).position.z);
 		}
 		if (PlayerPrefs.GetInt ("currmap") == 2) {
-			GameObject foo = Instantiate(block_Grass [Random.Range(0, block_Grass.Length - 1)], new Vector3(spawnPoint.x,spawnPoint.y,spawnPoint.z+20), Quaternion.Euler(270, -90, 0)) as GameObject;
+			GameObject foo = Instantiate(block_Grass [Random.Range(0, block_Grass.Length)], new Vector3(spawnPoint.x,spawnPoint.y,spawnPoint.z+20), Quaternion.Euler(270, -90, 0)) as GameObject;
 
 			spawnPoint = new Vector3(foo.transform.GetChild (3).position.x, foo.transform.GetChild (3).position.y, foo.transform.GetChild (3).position.z);
 		}
@@ -95,9 +93,9 @@ public class MapGenerator : MonoBehaviour
             // In GameMode 2, cars in the left lanes are rotated 180 degrees to face oncoming
             // traffic; in other modes every car faces forward.
             if (foo == 0)
-              Instantiate(botsCar[Random.Range(0, botsCar.Length - 1)], new Vector3(line[Random.Range(0, 2)] + Random.Range(0, 1.0f), 0, player.position.z + Random.Range(150f, 300f)), Quaternion.Euler(0, 0, 0));
+              Instantiate(botsCar[Random.Range(0, botsCar.Length)], new Vector3(line[Random.Range(0, 2)] + Random.Range(0, 1.0f), 0, player.position.z + Random.Range(150f, 300f)), Quaternion.Euler(0, 0, 0));
            else
-              Instantiate(botsCar[Random.Range(0, botsCar.Length - 1)], new Vector3(line[Random.Range(2, 4)]  + Random.Range(0, 1.0f), 0, player.position.z + Random.Range(150f, 300f)), Quaternion.Euler(0, 180, 0));
+              Instantiate(botsCar[Random.Range(0, botsCar.Length)], new Vector3(line[Random.Range(2, 4)]  + Random.Range(0, 1.0f), 0, player.position.z + Random.Range(150f, 300f)), Quaternion.Euler(0, 180, 0));
             
             }
 
@@ -108,9 +106,9 @@ public class MapGenerator : MonoBehaviour
             {
                 int foo = Random.Range(0, 2);
                 if (foo == 0)
-                    Instantiate(botsCar[Random.Range(0, botsCar.Length - 1)], new Vector3(line[Random.Range(0, 2)] + Random.Range(0, 1.0f), 0, player.position.z + Random.Range(150f, 300f)), Quaternion.Euler(0, 0, 0));
+                    Instantiate(botsCar[Random.Range(0, botsCar.Length)], new Vector3(line[Random.Range(0, 2)] + Random.Range(0, 1.0f), 0, player.position.z + Random.Range(150f, 300f)), Quaternion.Euler(0, 0, 0));
                 else
-                    Instantiate(botsCar[Random.Range(0, botsCar.Length - 1)], new Vector3(line[Random.Range(2, 4)] + Random.Range(0, 1.0f), 0, player.position.z + Random.Range(150f, 300f)), Quaternion.Euler(0, 0, 0));
+                    Instantiate(botsCar[Random.Range(0, botsCar.Length)], new Vector3(line[Random.Range(2, 4)] + Random.Range(0, 1.0f), 0, player.position.z + Random.Range(150f, 300f)), Quaternion.Euler(0, 0, 0));
 
             }
         }
