@@ -265,8 +265,7 @@ public class GameManager : MonoBehaviour {
     IEnumerator LoadingDelay(float time)
 	{
         panelLoad.SetActive(true);
-        // The loading panel stays up for 3.5 s of real time, whatever the time argument passed in.
-        yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(3.5f));
+        yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(time));
 
         panelLoad.SetActive(false);
 	}
