@@ -117,7 +117,7 @@ static class Scenes
         car.AddComponent<Rigidbody>();
         BoxCollider box = car.AddComponent<BoxCollider>();
         box.center = new Vector3(0, 0.75f, 0);
-        box.size = new Vector3(2, 1.5f, 4);
+        box.size = new Vector3(1.5f, 1.5f, 4);
         return car;
     }
 
