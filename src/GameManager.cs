@@ -56,6 +56,7 @@ public class GameManager : MonoBehaviour {
 	private bool buttonsReturned;		//Логическая переменная показывающая подготовку кнопок к нажатию
 	private GameObject player;          //Префубная машина игрока
 	private PlayerCarController pl_controller;              //Контроллер машины игрока
+	private PlayerMotoController moto;              // the motorbike's controller, when the player rides it
 
 	public Text doubleMoney;				//Текст увиличения денег x2
 
@@ -92,6 +93,7 @@ public class GameManager : MonoBehaviour {
 
         //Получение контроллера игроки
 		pl_controller = player.GetComponent<PlayerCarController>();
+		moto = player.GetComponent<PlayerMotoController>();
 
         //Заполнение информации в контроллер о данных машины из префаба
 		pl_controller.maxSpeed = PlayerPrefs.GetInt("MaxSpeedCar" + PlayerPrefs.GetInt("currCar"));
@@ -116,8 +118,10 @@ public class GameManager : MonoBehaviour {
         //Задержка функции
         yield return new WaitForSeconds(0.1f);
 
+		float speed = moto != null ? moto.speed : pl_controller.speed;
+
         //Проверка превышения скорости
-		if (pl_controller.speed >= pl_controller.maxSpeed)
+		if (speed >= pl_controller.maxSpeed)
 		{
             //Если превышена то
 			HightSpeed = true;
@@ -158,7 +162,7 @@ public class GameManager : MonoBehaviour {
         //=============================================Показ на экран прочей информации==========================================================
 
         //скорости
-		Speed_icone.text = Mathf.RoundToInt(pl_controller.speed + 24) + " Km/h";
+		Speed_icone.text = Mathf.RoundToInt(speed + 24) + " Km/h";
 
         //Дистанции
 		Distance_icone.text = (Mathf.Round(player.transform.position.z / 100) / 10) + " Km";

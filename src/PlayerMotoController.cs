@@ -51,6 +51,12 @@ public class PlayerMotoController : MonoBehaviour
         gm = FindObjectOfType (typeof (GameManager)) as GameManager;
         cam = GameObject.FindGameObjectWithTag ("MainCamera").transform;//CameraController.cs
         sm = FindObjectOfType<SoundManager> ();
+        // The saved stats reach the bike through the PlayerCarController beside it, filled by GameManager.
+        PlayerCarController car = GetComponent<PlayerCarController> ();
+        maxSpeed = car.maxSpeed;
+        acceleration = car.acceleration;
+        handling = car.handling;
+        prestige = car.prestige;
     }
 
 
