@@ -24,6 +24,7 @@ namespace UnityEngine
         public static bool quit;
 
         public static IEnumerable<GameObject> Active() => objects.Where(o => o.activeInHierarchy).ToList();
+        internal static List<T> All<T>() => Active().SelectMany(o => o.components.OfType<T>()).ToList();
 
         public static T Prefab<T>(T root) where T : Object
         {
@@ -44,8 +45,7 @@ namespace UnityEngine
             doomed.Clear();
             Physics.contacts.Clear();
             BuildScene(n);
-            foreach (GameObject go in Active())
-                foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>()) Send(b, "Awake");
+            foreach (MonoBehaviour b in All<MonoBehaviour>()) Send(b, "Awake");
             Debug.Log("scene " + n + " loaded");
         }
 
@@ -108,10 +108,9 @@ namespace UnityEngine
                 methods[(b.GetType(), message)] = m = b.GetType().GetMethod(message, Any);
             m?.Invoke(b, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : new[] { arg }, null);
         }
-        static List<MonoBehaviour> Running() => Active().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
         static void Each(string message, bool start = false)
         {
-            foreach (MonoBehaviour b in Running())
+            foreach (MonoBehaviour b in All<MonoBehaviour>())
                 if (!b.destroyed && b.enabled && b.gameObject.activeInHierarchy && b.started != start)
                 {
                     b.started = true;

@@ -45,15 +45,14 @@ namespace UnityEngine
     {
         internal static readonly List<(BoxCollider, BoxCollider)> contacts = new List<(BoxCollider, BoxCollider)>();
 
-        static List<BoxCollider> Boxes() => Engine.Active().SelectMany(o => o.components.OfType<BoxCollider>()).ToList();
         static float[] Axes(Vector3 v) => new[] { v.x, v.y, v.z };
 
         // Moves the bodies by their velocity, then sends the contacts that began and ended.
         internal static void Step()
         {
-            foreach (Rigidbody r in Engine.Active().Select(o => o.GetComponent<Rigidbody>()).Where(r => r != null))
+            foreach (Rigidbody r in Engine.All<Rigidbody>())
                 if (r.constraints != RigidbodyConstraints.FreezeAll) r.transform.position += r.velocity * 0.02f;
-            List<BoxCollider> boxes = Boxes();
+            List<BoxCollider> boxes = Engine.All<BoxCollider>();
             var now = new List<(BoxCollider, BoxCollider)>();
             for (int i = 0; i < boxes.Count; i++)
                 for (int j = i + 1; j < boxes.Count; j++)
@@ -93,7 +92,7 @@ namespace UnityEngine
             hit = default;
             float best = float.MaxValue;
             float[] o = Axes(origin), d = Axes(direction);
-            foreach (BoxCollider box in Boxes())
+            foreach (BoxCollider box in Engine.All<BoxCollider>())
             {
                 float[] min = Axes(box.Min), max = Axes(box.Max);
                 float enter = float.MinValue, leave = float.MaxValue;
