@@ -106,7 +106,7 @@ public class PlayerCarController : MonoBehaviour
     private void Accelerate()
     {
         // Without throttle the speed falls 10 per second, down to about 1.
-        if (speed > 1 && !gm.f)
+        if (speed > 1 && !gm.f && !Input.GetKey(KeyCode.W))
         {
             speed -= Time.deltaTime * 10;
         }

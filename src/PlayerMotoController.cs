@@ -131,7 +131,7 @@ public class PlayerMotoController : MonoBehaviour
     }
     void Accelerate ()
     {
-        if (speed > 1 && !gm.f)
+        if (speed > 1 && !gm.f && !Input.GetKey(KeyCode.W))
         {
             speed -= Time.deltaTime * 10;
         }

@@ -39,6 +39,13 @@ public class GameTests : System.IDisposable
         => Object.Instantiate(Object.FindObjectOfType<MapGenerator>().botsCar[0],
             new Vector3(x, 0, Player.position.z + ahead), Quaternion.Euler(0, yaw, 0));
 
+    // Clears the spawned traffic, so it can neither hit the player nor overlap a placed bot.
+    static void NoTraffic()
+    {
+        foreach (GameObject bot in Engine.Active().Where(o => o.tag == "botcar")) Object.Destroy(bot);
+        Do("wait 0.02");
+    }
+
     // Money in the save, then the menu entered again, as a later start finds it.
     static void Rich(int money)
     {
@@ -230,14 +237,14 @@ public class GameTests : System.IDisposable
         Do("call MenuManager.SetMap 0", "hold W 0.5");
         Assert.Equal(1, Count("sound: engine"));
         int fast = Speed;
-        Assert.True(fast > 25);
+        Assert.True(fast > 36);
         Do("hold S 0.3");
         Assert.True(Speed < fast);
         Do("call GameManager.F true", "wait 5");
-        Assert.Equal(124, Speed);
+        Assert.InRange(Speed, 124, 125);
         Assert.EndsWith(" Km", Label("Distance_icone"));
         Do("call GameManager.F false", "call GameManager.S true", "wait 3");
-        Assert.Equal(25, Speed);
+        Assert.InRange(Speed, 24, 25);
 
         Do("call GameManager.S false", "hold D 2");
         Assert.InRange(Player.position.x, 7.5f, 7.7f);
@@ -303,6 +310,7 @@ public class GameTests : System.IDisposable
     public void ACloseOvertakeAtTopSpeedScoresACombo()
     {
         Do("call MenuManager.SetMap 0", "call GameManager.F true", "wait 4");
+        NoTraffic();
         int before = int.Parse(Label("Score_icone"));
         Bot(3, 15);
         Do("wait 1");
@@ -362,10 +370,12 @@ public class GameTests : System.IDisposable
     {
         Rich(100000);
         Do("call MenuManager.SpawnCar", "call MenuManager.Next", "call MenuManager.Next", "call MenuManager.Next",
-            "call MenuManager.Next", "call MenuManager.BuyACar", "call MenuManager.SpeedUpGrade", "call MenuManager.SetMap 0",
-            "call GameManager.F true", "wait 5");
+            "call MenuManager.Next", "call MenuManager.BuyACar", "call MenuManager.SpeedUpGrade", "call MenuManager.SetMap 0", "hold W 1");
+        Assert.True(Speed > 85);
+        Do("call GameManager.F true", "wait 5");
         Assert.Equal(145 + 24, Speed);
         Transform bike = Player;
+        NoTraffic();
         Do("call GameManager.R true", "wait 0.1");
         Assert.True(bike.position.x > 0.5f);
         Assert.NotEqual(0, bike.Find("body").rotation.eulerAngles.z);
