@@ -143,7 +143,7 @@ public class GameManager : MonoBehaviour {
 				Combo_icone.GetComponent<RectTransform>().localPosition = new Vector3(0, -100, 0);
 				Combo_icone.GetComponent<Text>().color = new Color32(247, 99, 0, 255);
 				alpha = 255;
-				pos = -200;
+				pos = -100;
 
 			}
 			//очищение дополнительных очков

@@ -85,9 +85,7 @@ public class MapGenerator : MonoBehaviour
 
         if (PlayerPrefs.GetInt("GameMode") == 2)
         {
-            // The loop bound is drawn again each pass, so the count of cars varies and is often
-            // zero.
-            for(int i=0;i<Random.Range(0,5);i++)
+            for(int i=0, count=Random.Range(0,5);i<count;i++)
             {
                 int foo = Random.Range(0, 2);
             // In GameMode 2, cars in the left lanes are rotated 180 degrees to face oncoming
@@ -102,7 +100,7 @@ public class MapGenerator : MonoBehaviour
        }
         else
         {
-            for (int i = 0; i < Random.Range(0, 5); i++)
+            for (int i = 0, count = Random.Range(0, 5); i < count; i++)
             {
                 int foo = Random.Range(0, 2);
                 if (foo == 0)

@@ -93,9 +93,7 @@ public class PlayerCarController : MonoBehaviour
             currentRotateX = Mathf.Lerp (currentRotateX, 0, 0.1f);
         }
 
-        // Only the keyboard is checked here, so while on-screen steering is held the tilt does not
-        // ease back.
-        if (!Input.GetKey (KeyCode.D) && !Input.GetKey (KeyCode.A))// если машина не поворачивает, то угол её поворота равен 0
+        if (!Input.GetKey (KeyCode.D) && !Input.GetKey (KeyCode.A) && !gm.r && !gm.l)// если машина не поворачивает, то угол её поворота равен 0
         {
             currentRotateX = Mathf.Lerp (currentRotateX, 0, 0.1f);
         }

@@ -122,7 +122,7 @@ public class PlayerMotoController : MonoBehaviour
             addSpeed = 0;
         }
 
-        body.rotation = Quaternion.Euler(body.rotation.x, 0, angle);
+        body.rotation = Quaternion.Euler(body.rotation.eulerAngles.x, 0, angle);
         driving_wheel.localRotation = Quaternion.Euler(0, -angle * 2, 0);//при колесо поворачивает под определённым углом
 
         // The camera follows the bike's x, offset by the lean, e.g. angle 6 shifts it 0.4 units.
