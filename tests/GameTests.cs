@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -32,6 +33,7 @@ public class GameTests : System.IDisposable
     static string Label(string name) => GameObject.Find(name).GetComponent<Text>().text;
     static int Money => PlayerPrefs.GetInt("money");
     static Transform Player => GameObject.FindGameObjectWithTag("Player").transform;
+    static IEnumerable<GameObject> Bots => Engine.Active().Where(o => o.tag == "botcar");
     static int Speed => int.Parse(Label("Speed_icone").Split(' ')[0]);
     int Count(string line) => output.ToString().Split('\n').Count(l => l.Trim() == line);
 
@@ -42,7 +44,7 @@ public class GameTests : System.IDisposable
     // Clears the spawned traffic, so it can neither hit the player nor overlap a placed bot.
     static void NoTraffic()
     {
-        foreach (GameObject bot in Engine.Active().Where(o => o.tag == "botcar")) Object.Destroy(bot);
+        foreach (GameObject bot in Bots) Object.Destroy(bot);
         Do("wait 0.02");
     }
 
@@ -263,7 +265,7 @@ public class GameTests : System.IDisposable
         Assert.Contains(Engine.Active(), o => o.name == "Winter1(Clone)");
         GameObject[] old = Engine.Active().ToArray();
         Do("call MapGenerator.CarSpawn", "call MapGenerator.CarSpawn", "call MapGenerator.CarSpawn");
-        Assert.All(Engine.Active().Where(o => o.tag == "botcar").Except(old),
+        Assert.All(Bots.Except(old),
             o => Assert.InRange(o.transform.position.z - Player.position.z, 140, 300));
     }
 
@@ -272,7 +274,7 @@ public class GameTests : System.IDisposable
     {
         Do("call MenuManager.GameMode 2", "call MenuManager.SetMap 0");
         for (int i = 0; i < 20; i++) Do("call MapGenerator.CarSpawn");
-        GameObject[] bots = Engine.Active().Where(o => o.tag == "botcar").ToArray();
+        GameObject[] bots = Bots.ToArray();
         Assert.Contains(bots, o => o.transform.position.x < 0);
         Assert.Equal(3, bots.Select(o => o.name).Distinct().Count());
         Assert.All(bots, o => Assert.Equal(o.transform.position.x < 0 ? 180 : 0, o.transform.rotation.eulerAngles.y, 1));
