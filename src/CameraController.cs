@@ -8,7 +8,7 @@ public class CameraController : MonoBehaviour {
 	Transform aim;
     bool isCrash;
     float speed;
-    GameObject foo;
+    GameObject glidePoint;
     float crashpoint;
     void OnAwake()
     {
@@ -16,7 +16,7 @@ public class CameraController : MonoBehaviour {
 
 	void Start () {
         aim = GameObject.FindGameObjectWithTag("Player").transform;
-        foo = new GameObject();
+        glidePoint = new GameObject();
         transform.rotation = Quaternion.Euler(20, 0,0);
 	}
 	
@@ -36,9 +36,9 @@ public class CameraController : MonoBehaviour {
         }
         else
         {
-            foo.transform.Translate(Vector3.forward * (Time.deltaTime * speed+0.1f));
+            glidePoint.transform.Translate(Vector3.forward * (Time.deltaTime * speed+0.1f));
 
-            transform.position = new Vector3(transform.position.x, transform.position.y, foo.transform.position.z-9);
+            transform.position = new Vector3(transform.position.x, transform.position.y, glidePoint.transform.position.z-9);
         }
 	}
     /// <summary>
@@ -50,7 +50,7 @@ public class CameraController : MonoBehaviour {
         isCrash = true;
         speed = spd;
 
-        foo.transform.position = new Vector3(0, 0, v);
+        glidePoint.transform.position = new Vector3(0, 0, v);
         crashpoint = v;
     }
 }

@@ -54,28 +54,28 @@ public class MapGenerator : MonoBehaviour
 		// spawns nothing.
 		if(PlayerPrefs.GetInt ("currmap") == 3)
 		{
-			GameObject foo = Instantiate(block_Jungle [Random.Range(0, block_Jungle.Length)], new Vector3(spawnPoint.x,spawnPoint.y,spawnPoint.z+20), Quaternion.Euler(270, -90, 0)) as GameObject;
+			GameObject block = Instantiate(block_Jungle [Random.Range(0, block_Jungle.Length)], new Vector3(spawnPoint.x,spawnPoint.y,spawnPoint.z+20), Quaternion.Euler(270, -90, 0));
 
 			// The block's fourth child marks where the next block starts, so every block prefab
 			// needs at least four children.
-			spawnPoint = new Vector3(foo.transform.GetChild (3).position.x, foo.transform.GetChild (3).position.y, foo.transform.GetChild (3).position.z);
+			spawnPoint = block.transform.GetChild (3).position;
 		}
 		if(PlayerPrefs.GetInt ("currmap") == 0)
 		{
-			GameObject foo = Instantiate(block_Winter [Random.Range(0, block_Winter.Length)], new Vector3(spawnPoint.x,spawnPoint.y,spawnPoint.z+20), Quaternion.Euler(270, -90, 0)) as GameObject;
+			GameObject block = Instantiate(block_Winter [Random.Range(0, block_Winter.Length)], new Vector3(spawnPoint.x,spawnPoint.y,spawnPoint.z+20), Quaternion.Euler(270, -90, 0));
 
-			spawnPoint = new Vector3(foo.transform.GetChild (3).position.x, foo.transform.GetChild (3).position.y, foo.transform.GetChild (3).position.z);
+			spawnPoint = block.transform.GetChild (3).position;
 
 		}
 		if (PlayerPrefs.GetInt ("currmap") == 1) {
-			GameObject foo = Instantiate(block_Desert  [Random.Range(0, block_Desert .Length)], new Vector3(spawnPoint.x,spawnPoint.y,spawnPoint.z+20), Quaternion.Euler(270, -90, 0)) as GameObject;
+			GameObject block = Instantiate(block_Desert  [Random.Range(0, block_Desert .Length)], new Vector3(spawnPoint.x,spawnPoint.y,spawnPoint.z+20), Quaternion.Euler(270, -90, 0));
 
-			spawnPoint = new Vector3(foo.transform.GetChild (3).position.x, foo.transform.GetChild (3).position.y, foo.transform.GetChild (3).position.z);
+			spawnPoint = block.transform.GetChild (3).position;
 		}
 		if (PlayerPrefs.GetInt ("currmap") == 2) {
-			GameObject foo = Instantiate(block_Grass [Random.Range(0, block_Grass.Length)], new Vector3(spawnPoint.x,spawnPoint.y,spawnPoint.z+20), Quaternion.Euler(270, -90, 0)) as GameObject;
+			GameObject block = Instantiate(block_Grass [Random.Range(0, block_Grass.Length)], new Vector3(spawnPoint.x,spawnPoint.y,spawnPoint.z+20), Quaternion.Euler(270, -90, 0));
 
-			spawnPoint = new Vector3(foo.transform.GetChild (3).position.x, foo.transform.GetChild (3).position.y, foo.transform.GetChild (3).position.z);
+			spawnPoint = block.transform.GetChild (3).position;
 		}
 
     }
@@ -87,10 +87,10 @@ public class MapGenerator : MonoBehaviour
         {
             for(int i=0, count=Random.Range(0,5);i<count;i++)
             {
-                int foo = Random.Range(0, 2);
+                int side = Random.Range(0, 2);
             // In GameMode 2, cars in the left lanes are rotated 180 degrees to face oncoming
             // traffic; in other modes every car faces forward.
-            if (foo == 0)
+            if (side == 0)
               Instantiate(botsCar[Random.Range(0, botsCar.Length)], new Vector3(line[Random.Range(0, 2)] + Random.Range(0, 1.0f), 0, player.position.z + Random.Range(150f, 300f)), Quaternion.Euler(0, 0, 0));
            else
               Instantiate(botsCar[Random.Range(0, botsCar.Length)], new Vector3(line[Random.Range(2, 4)]  + Random.Range(0, 1.0f), 0, player.position.z + Random.Range(150f, 300f)), Quaternion.Euler(0, 180, 0));
@@ -102,8 +102,8 @@ public class MapGenerator : MonoBehaviour
         {
             for (int i = 0, count = Random.Range(0, 5); i < count; i++)
             {
-                int foo = Random.Range(0, 2);
-                if (foo == 0)
+                int side = Random.Range(0, 2);
+                if (side == 0)
                     Instantiate(botsCar[Random.Range(0, botsCar.Length)], new Vector3(line[Random.Range(0, 2)] + Random.Range(0, 1.0f), 0, player.position.z + Random.Range(150f, 300f)), Quaternion.Euler(0, 0, 0));
                 else
                     Instantiate(botsCar[Random.Range(0, botsCar.Length)], new Vector3(line[Random.Range(2, 4)] + Random.Range(0, 1.0f), 0, player.position.z + Random.Range(150f, 300f)), Quaternion.Euler(0, 0, 0));
