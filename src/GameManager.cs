@@ -89,7 +89,7 @@ public class GameManager : MonoBehaviour {
 		Time.timeScale = 1;		//Возврат значени ремени
 
         //Спавн машины игрока и присваивание ей иконки и префаба
-		player = Instantiate(PlayerCars[PlayerPrefs.GetInt("currCar")], new Vector3(0, 0, 10), Quaternion.identity) as GameObject;
+		player = Instantiate(PlayerCars[PlayerPrefs.GetInt("currCar")], new Vector3(0, 0, 10), Quaternion.identity);
 
         //Получение контроллера игроки
 		pl_controller = player.GetComponent<PlayerCarController>();
@@ -139,9 +139,9 @@ public class GameManager : MonoBehaviour {
 				totalscore += AdditionalScore * _hightSpeed;
 				// The combo label starts opaque, 100 below centre, and Update fades it and moves
 				// it upward.
-				Combo_icone.text = "+"+Mathf.Round(AdditionalScore * _hightSpeed)+"";
+				Combo_icone.text = "+"+Mathf.Round(AdditionalScore * _hightSpeed);
 				Combo_icone.GetComponent<RectTransform>().localPosition = new Vector3(0, -100, 0);
-				Combo_icone.GetComponent<Text>().color = new Color32(247, 99, 0, 255);
+				Combo_icone.color = new Color32(247, 99, 0, 255);
 				alpha = 255;
 				pos = -100;
 
@@ -197,14 +197,14 @@ public class GameManager : MonoBehaviour {
 	{
 
         //Проверка на прозрачность иконки комбо
-		if (Combo_icone.GetComponent<Text>().color.a > 0)
+		if (Combo_icone.color.a > 0)
 		{
             //Если она не прозрачна то уменьшить ее значение цвета и привязать ее к координате
 			alpha--;
 			// alpha is a byte and falls by 1 per frame, so the fade takes 255 frames whatever the
 			// frame rate.
 			pos += Time.deltaTime * 100;
-			Combo_icone.GetComponent<Text>().color = new Color32(247, 99, 0, alpha);
+			Combo_icone.color = new Color32(247, 99, 0, alpha);
 			Combo_icone.GetComponent<RectTransform>().localPosition = new Vector3(0, pos, 0);
 		}
 

@@ -224,12 +224,12 @@ public class MenuManager : MonoBehaviour
         // 5, so the next costs 1250. The price is read before the stat changes.
         if (PlayerPrefs.GetInt("money") >= PlayerPrefs.GetInt("MaxSpeedCar" + currCar) * 10 && PlayerPrefs.GetInt("GraidCountSpeed" + currCar) < 5)
         {
-            PlayerPrefs.SetInt("money", (int)(PlayerPrefs.GetInt("money") - PlayerPrefs.GetInt("MaxSpeedCar" + currCar) * 10));
+            PlayerPrefs.SetInt("money", PlayerPrefs.GetInt("money") - PlayerPrefs.GetInt("MaxSpeedCar" + currCar) * 10);
             // Order matters: money is deducted using the old speed, then the speed grows.
-            PlayerPrefs.SetInt("MaxSpeedCar" + currCar, (int)(PlayerPrefs.GetInt("MaxSpeedCar" + currCar) + 5));
-            PlayerPrefs.SetInt("GraidCountSpeed" + currCar, (int)(PlayerPrefs.GetInt("GraidCountSpeed" + currCar) + 1));
+            PlayerPrefs.SetInt("MaxSpeedCar" + currCar, PlayerPrefs.GetInt("MaxSpeedCar" + currCar) + 5);
+            PlayerPrefs.SetInt("GraidCountSpeed" + currCar, PlayerPrefs.GetInt("GraidCountSpeed" + currCar) + 1);
             // The cost label shows the next price, computed from the raised speed.
-            Text_speed.text = ((float)(PlayerPrefs.GetInt("MaxSpeedCar" + currCar) * 10)).ToString();
+            Text_speed.text = (PlayerPrefs.GetInt("MaxSpeedCar" + currCar) * 10).ToString();
             Text_money.text = PlayerPrefs.GetInt("money").ToString();
 
             textMoneyMapPanel.text = PlayerPrefs.GetInt("money").ToString();
@@ -240,10 +240,10 @@ public class MenuManager : MonoBehaviour
         // Acceleration costs its value times 100, e.g. 3 costs 300 and the next step 400.
         if (PlayerPrefs.GetInt("money") >= PlayerPrefs.GetInt("AccelerationCar" + currCar) * 100 && PlayerPrefs.GetInt("GraidCountAcceleration" + currCar) < 5)
         {
-            PlayerPrefs.SetInt("money", (int)(PlayerPrefs.GetInt("money") - PlayerPrefs.GetInt("AccelerationCar" + currCar) * 100));
-            PlayerPrefs.SetInt("AccelerationCar" + currCar, (int)(PlayerPrefs.GetInt("AccelerationCar" + currCar) + 1));
-            PlayerPrefs.SetInt("GraidCountAcceleration" + currCar, (int)(PlayerPrefs.GetInt("GraidCountAcceleration" + currCar) + 1));
-            Text_acceleration.text = ((float)(PlayerPrefs.GetInt("AccelerationCar" + currCar) * 100)).ToString();
+            PlayerPrefs.SetInt("money", PlayerPrefs.GetInt("money") - PlayerPrefs.GetInt("AccelerationCar" + currCar) * 100);
+            PlayerPrefs.SetInt("AccelerationCar" + currCar, PlayerPrefs.GetInt("AccelerationCar" + currCar) + 1);
+            PlayerPrefs.SetInt("GraidCountAcceleration" + currCar, PlayerPrefs.GetInt("GraidCountAcceleration" + currCar) + 1);
+            Text_acceleration.text = (PlayerPrefs.GetInt("AccelerationCar" + currCar) * 100).ToString();
             Text_money.text = PlayerPrefs.GetInt("money").ToString();
             textMoneyMapPanel.text = PlayerPrefs.GetInt("money").ToString();
 
@@ -255,10 +255,10 @@ public class MenuManager : MonoBehaviour
         // Same pricing as acceleration: handling value times 100, plus 1 per step.
         if (PlayerPrefs.GetInt("money") >= PlayerPrefs.GetInt("HandlingCar" + currCar) * 100 && PlayerPrefs.GetInt("GraidCountHandling" + currCar) < 5)
         {
-            PlayerPrefs.SetInt("money", (int)(PlayerPrefs.GetInt("money") - PlayerPrefs.GetInt("HandlingCar" + currCar) * 100));
-            PlayerPrefs.SetInt("HandlingCar" + currCar, (int)(PlayerPrefs.GetInt("HandlingCar" + currCar) + 1));
-            PlayerPrefs.SetInt("GraidCountHandling" + currCar, (int)(PlayerPrefs.GetInt("GraidCountHandling" + currCar) + 1));
-            Text_maneuver.text = ((float)(PlayerPrefs.GetInt("HandlingCar" + currCar) * 100)).ToString();
+            PlayerPrefs.SetInt("money", PlayerPrefs.GetInt("money") - PlayerPrefs.GetInt("HandlingCar" + currCar) * 100);
+            PlayerPrefs.SetInt("HandlingCar" + currCar, PlayerPrefs.GetInt("HandlingCar" + currCar) + 1);
+            PlayerPrefs.SetInt("GraidCountHandling" + currCar, PlayerPrefs.GetInt("GraidCountHandling" + currCar) + 1);
+            Text_maneuver.text = (PlayerPrefs.GetInt("HandlingCar" + currCar) * 100).ToString();
             Text_money.text = PlayerPrefs.GetInt("money").ToString();
             textMoneyMapPanel.text = PlayerPrefs.GetInt("money").ToString();
 
@@ -271,13 +271,13 @@ public class MenuManager : MonoBehaviour
         if (PlayerPrefs.GetInt("money") >= PlayerPrefs.GetInt("PrestigeCar" + currCar) * 100 && PlayerPrefs.GetInt("GraidCountPrestige" + currCar) < 5)
         {
 
-            PlayerPrefs.SetInt("money", (int)(PlayerPrefs.GetInt("money") - PlayerPrefs.GetInt("PrestigeCar" + currCar) * 100));
+            PlayerPrefs.SetInt("money", PlayerPrefs.GetInt("money") - PlayerPrefs.GetInt("PrestigeCar" + currCar) * 100);
 
-            PlayerPrefs.SetInt("PrestigeCar" + currCar, (int)(PlayerPrefs.GetInt("PrestigeCar" + currCar) + 1));
+            PlayerPrefs.SetInt("PrestigeCar" + currCar, PlayerPrefs.GetInt("PrestigeCar" + currCar) + 1);
 
-            PlayerPrefs.SetInt("GraidCountPrestige" + currCar, (int)(PlayerPrefs.GetInt("GraidCountPrestige" + currCar) + 1));
+            PlayerPrefs.SetInt("GraidCountPrestige" + currCar, PlayerPrefs.GetInt("GraidCountPrestige" + currCar) + 1);
 
-            Text_prestige.text = ((float)(PlayerPrefs.GetInt("PrestigeCar" + currCar) * 100)).ToString();
+            Text_prestige.text = (PlayerPrefs.GetInt("PrestigeCar" + currCar) * 100).ToString();
 
             Text_money.text = PlayerPrefs.GetInt("money").ToString();
 
@@ -455,10 +455,10 @@ public class MenuManager : MonoBehaviour
     {
         // Cost labels use the same multipliers as the upgrade methods: speed times 10, the others
         // times 100.
-        Text_speed.text = ((float)(PlayerPrefs.GetInt("MaxSpeedCar" + currCar) * 10)).ToString();
-        Text_acceleration.text = ((float)(PlayerPrefs.GetInt("AccelerationCar" + currCar) * 100)).ToString();
-        Text_maneuver.text = ((float)(PlayerPrefs.GetInt("HandlingCar" + currCar) * 100)).ToString();
-        Text_prestige.text = ((float)(PlayerPrefs.GetInt("PrestigeCar" + currCar) * 100)).ToString();
+        Text_speed.text = (PlayerPrefs.GetInt("MaxSpeedCar" + currCar) * 10).ToString();
+        Text_acceleration.text = (PlayerPrefs.GetInt("AccelerationCar" + currCar) * 100).ToString();
+        Text_maneuver.text = (PlayerPrefs.GetInt("HandlingCar" + currCar) * 100).ToString();
+        Text_prestige.text = (PlayerPrefs.GetInt("PrestigeCar" + currCar) * 100).ToString();
         Text_money.text = PlayerPrefs.GetInt("money").ToString();
         textMoneyMapPanel.text = PlayerPrefs.GetInt("money").ToString();
 
@@ -469,7 +469,7 @@ public class MenuManager : MonoBehaviour
         }
         else
         {
-            _speed.text = PlayerPrefs.GetInt("MaxSpeedCar" + currCar).ToString() + ("(max)");
+            _speed.text = PlayerPrefs.GetInt("MaxSpeedCar" + currCar).ToString() + "(max)";
         }
 
         if (PlayerPrefs.GetInt("GraidCountAcceleration" + currCar) != 5)
@@ -478,7 +478,7 @@ public class MenuManager : MonoBehaviour
         }
         else
         {
-            _acceleration.text = PlayerPrefs.GetInt("AccelerationCar" + currCar).ToString() + ("(max)");
+            _acceleration.text = PlayerPrefs.GetInt("AccelerationCar" + currCar).ToString() + "(max)";
         }
 
         if (PlayerPrefs.GetInt("GraidCountHandling" + currCar) != 5)
@@ -487,7 +487,7 @@ public class MenuManager : MonoBehaviour
         }
         else
         {
-            _handleability.text = PlayerPrefs.GetInt("HandlingCar" + currCar).ToString() + ("(max)"); ;
+            _handleability.text = PlayerPrefs.GetInt("HandlingCar" + currCar).ToString() + "(max)";
         }
 
         if (PlayerPrefs.GetInt("GraidCountPrestige" + currCar) != 5)
@@ -496,7 +496,7 @@ public class MenuManager : MonoBehaviour
         }
         else
         {
-            _prestige.text = PlayerPrefs.GetInt("PrestigeCar" + currCar).ToString() + ("(max)");
+            _prestige.text = PlayerPrefs.GetInt("PrestigeCar" + currCar).ToString() + "(max)";
         }
         
     }
