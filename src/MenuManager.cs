@@ -140,9 +140,8 @@ public class MenuManager : MonoBehaviour
             }
         }
         
-        // Four maps are hardcoded here and in mapCost and BoughtMap; adding a map means changing
-        // all three.
-        for (int i = 0; i < 4; i++)
+        // Four maps are hardcoded in mapCost and BoughtMap; adding a map means changing both.
+        for (int i = 0; i < BoughtMap.Length; i++)
         {
             if (!PlayerPrefs.HasKey("BoughtMap" + i))
             {
@@ -156,7 +155,7 @@ public class MenuManager : MonoBehaviour
         }//загружаем данные о покупке карт из предыдущих сохранений меню
         // BoughtCar holds 10 slots while carCost lists only 5 prices, so more than 5 cars in the
         // array would make BuyACar index past carCost.
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < BoughtCar.Length; i++)
         {
             if (!PlayerPrefs.HasKey("BoughtCar" + i))
             {
@@ -179,7 +178,7 @@ public class MenuManager : MonoBehaviour
             }
         });//включение в выключение панели прокачки
         // Map 0 has no locker; lockers[i - 1] belongs to map i.
-        for (int i = 1; i < 4; i++)
+        for (int i = 1; i < BoughtMap.Length; i++)
         {
             if(PlayerPrefs.GetInt("BoughtMap" + i) == 1)
                 lockers[i - 1].SetActive(false);
